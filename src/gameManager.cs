@@ -111,7 +111,7 @@ public class gameManager : MonoBehaviour
             SceneSwitchTime = Time.time;
             startFanfareTime = Time.time;
             nHappy = 0;
-            SceneManager.LoadScene(nextScene);
+            StartCoroutine(winScreen());
             
         }
         else if (!winCondition & nAngry >= 3 & !startedCount) {

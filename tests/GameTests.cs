@@ -72,6 +72,9 @@ public class GameTests
         Swap(-4, -2);
         Program.Wait(0.1f);
         Assert.Contains("background RGBA(1.000, 0.000, 0.000, 1.000), music good 0 neutral 0 bad 1,", Program.Screen());
+        Swap(-2, 0);
+        Program.Wait(0.2f);
+        Assert.Contains("background RGBA(0.000, 1.000, 0.000, 1.000), music good 1 neutral 0 bad 0", Program.Screen());
     }
 
     [Fact]
@@ -101,5 +104,18 @@ public class GameTests
         Assert.Equal("GameOver", Engine.Scene);
         Program.Wait(0.5f);
         Assert.Equal("Level1", Engine.Scene);
+    }
+
+    [Fact]
+    public void StageClearShowsTheTextMutesTheTracksAndLoadsTheNextScene8SecondsLater()
+    {
+        Program.Start("Level1");
+        Swap(-2, 0);
+        Program.Wait(0.1f);
+        Assert.Contains("muted, countdown '', stage clear size 36", Program.Screen());
+        Program.Wait(7.5f);
+        Assert.Equal("Level1", Engine.Scene);
+        Program.Wait(1);
+        Assert.Equal("Level2", Engine.Scene);
     }
 }
