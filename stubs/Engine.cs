@@ -165,7 +165,7 @@ public class Transform : Component
 {
     readonly List<Transform> children = new List<Transform>();
     Transform parentTransform;
-    public Vector3 localPosition;
+    Vector3 localPosition;
     public Vector3 localScale = new Vector3(1, 1, 1);
 
     public Transform parent
