@@ -15,9 +15,8 @@ public class MoveRobot : MonoBehaviour
     void Start()
     {
         gameManager = gameObject.GetComponentInParent<gameManager>();
-        // Throws if gameManager has no selected object yet, because selectedObject is dereferenced
-        // before use.
-        selectedObject = gameManager.selectedObject.gameObject;
+        // Stays null until gameManager has a selected object.
+        selectedObject = gameManager.selectedObject;
         
 
     }
@@ -25,7 +24,7 @@ public class MoveRobot : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        selectedObject = gameManager.selectedObject.gameObject;
+        selectedObject = gameManager.selectedObject;
         doMove();
     }
 
@@ -33,12 +32,11 @@ public class MoveRobot : MonoBehaviour
         RaycastHit hit;
         if (Input.GetMouseButtonDown(0) && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 100.0f))
         {
-            if (hit.transform != null)
+            if (hit.transform != null && selectedObject)
             {
                    myZ = selectedObject.transform.position.z;
-                                // The hit object's whole position is copied, z included; myZ is
-                                // stored but not reapplied.
-                                selectedObject.transform.position = hit.transform.position;
+                                // The hit object's x and y are taken; the selected object keeps its own z.
+                                selectedObject.transform.position = new Vector3(hit.transform.position.x, hit.transform.position.y, myZ);
 
             }
         }
