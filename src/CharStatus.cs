@@ -47,13 +47,13 @@ public class CharStatus : MonoBehaviour
                 myLine.color = Color.red;
             }
             else {
-                myLine.color = new Vector4(1,0,0,1);
+                myLine.color = Color.red;
             }
             return;
         }
         else if (happiness >=1) {
             
-            myLine.color = new Vector4(0,1,0,1);
+            myLine.color = Color.green;
         }
         else {
             myLine.color = UnityEngine.Color.green;

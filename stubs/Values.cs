@@ -12,13 +12,6 @@ public struct Vector3
     public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
 }
 
-public struct Vector4
-{
-    public float x, y, z, w;
-    public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-    public static implicit operator Color(Vector4 v) => new Color(v.x, v.y, v.z, v.w);
-}
-
 public struct Color
 {
     public float r, g, b, a;
